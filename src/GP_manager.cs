@@ -726,7 +726,6 @@ public class GP_manager : MonoBehaviour
             Application.LoadLevel("Hospital Scene 8_9_10");
         }
 
-        Application.LoadLevel("Hospital Scene 8_9_10");
         PlayerPref.IsComeFromMenu = true;
         PlayerPref.IsReplayGame = false;
 
