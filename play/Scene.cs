@@ -132,7 +132,6 @@ public static class Scene
         animation.ExtraTask = Ui("ExtraTask", hud, extraItems);
         animation.TargetTaskText = Ui("TargetTask", hud);
 
-        // Made after GP_Manager, so that GP_manager.Start runs before Hostage.Start.
         GameObject hostageObj = Obj("Hostage");
         hostageObj.transform.position = new Vector3(0f, 0f, 10f);
         hostageObj.AddComponent<NavMeshAgent>();

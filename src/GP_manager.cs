@@ -127,7 +127,7 @@ public class GP_manager : MonoBehaviour
         WeaponEffectsComponent = Camera.main.GetComponent<CameraControl>().playerObj.GetComponent<FPSPlayer>().WeaponEffectsComponent;
         PlayerPref.TotalDoller = PlayerPrefs.GetInt("TotalDoller");
         PlayerPref.TotalMedal = PlayerPrefs.GetInt("TotalMedal");
-        // Copied into a static so Hostage can decide whether to look up this manager.
+        // Copied into a static so Hostage can decide whether its death ends the game.
         PlayerPref.is_apply_chang = is_apply_change;
         GPZoom.ZoomSlider.onValueChanged.AddListener((a) =>
         {
@@ -228,7 +228,7 @@ public class GP_manager : MonoBehaviour
 
         // At 125 s this gives minutes 2 and seconds 5, shown as "2:05".
         minutes = Mathf.Floor(timer / 60);
-        seconds = timer % 60;
+        seconds = Mathf.Floor(timer % 60);
 
         GPMain.TxtTime.text = string.Format("{0:0}:{1:00}", minutes, seconds);
 
@@ -694,7 +694,8 @@ public class GP_manager : MonoBehaviour
 
 
         var mission  = PlayerPref.MissionNo + 1;
-        PlayerPrefs.SetInt("Total_unlock_levels", PlayerPref.MissionNo + 1);
+        PlayerPrefs.SetInt("Total_unlock_levels", Mathf.Max(PlayerPrefs.GetInt("Total_unlock_levels"), PlayerPref.MissionNo + 1));
+        Time.timeScale = 1f;
 
         PlayerPref.IsComeFromMenu = true;
 

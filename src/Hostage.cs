@@ -35,12 +35,9 @@ public class Hostage : MonoBehaviour
     {
         agent = GetComponent<UnityEngine.AI.NavMeshAgent>();
         anim = GetComponent<Animator>();
-        // The manager is looked up only when the flag is set. Without it, ShowWindowGameover does
-        // nothing.
-        if (PlayerPref.is_apply_chang)
-        {
-            Ob_GPmanaer = GameObject.Find("GP_Manager").GetComponent<GP_manager>();
-        }
+        // The flag is read when the game-over call runs, since GP_manager.Start may set it after
+        // this Start. Without it, ShowWindowGameover does nothing.
+        Ob_GPmanaer = GameObject.Find("GP_Manager").GetComponent<GP_manager>();
         anim.SetLayerWeight(1, 1.0f);
     }
 
@@ -124,7 +121,7 @@ public class Hostage : MonoBehaviour
 
     public void ShowWindowGameover()
     {
-        if (Ob_GPmanaer != null)
+        if (PlayerPref.is_apply_chang)
         {
             Ob_GPmanaer.GameOver();
         }

@@ -62,7 +62,9 @@ public class JobTests
     public void ClockShowsPlayedTime()
     {
         Start();
-        Engine.Run(125f);
+        Engine.Run(59.7f);
+        Assert.Equal("0:59", Text("Time"));
+        Engine.Run(65.3f);
         Assert.Equal("2:05", Text("Time"));
     }
 
@@ -205,6 +207,8 @@ public class JobTests
         Engine.Run(3f);
         Assert.Equal(7, PlayerPrefs.GetInt("Total_unlock_levels"));
         Assert.False(Shown("EnjoyingWindow"));
+        gp.NextMission();
+        Assert.Equal(7, PlayerPrefs.GetInt("Total_unlock_levels"));
     }
 
     [Fact]
@@ -292,9 +296,11 @@ public class JobTests
     public void NextReplayAndHome()
     {
         Start();
+        Time.timeScale = 0f;
         gp.NextMission();
         Engine.Run(0.04f);
         Assert.Equal("Hospital Scene 1_2", Application.loadedLevelName);
+        Assert.Equal(1f, Time.timeScale);
         Assert.Equal("Kill 4 terrorists", PlayerPref.MissionTask);
         Assert.Equal("0/4", Text("Kill"));
         Time.timeScale = 0f;
@@ -377,17 +383,25 @@ public class JobTests
     }
 
     [Fact]
-    public void HostageDeathEndsNothingWithoutApplyChange()
+    public void HostageDeathEndsTheGameOnlyWithApplyChangeWhateverStartsFirst()
     {
-        Engine.BuildLevel = level =>
+        foreach (bool applyChange in new[] { true, false })
         {
-            Scene.Build(level);
-            Scene.Named("GP_Manager").GetComponent<GP_manager>().is_apply_change = false;
-        };
-        Start();
-        Scene.Named("Hostage").GetComponent<Hostage>().Die();
-        Engine.Run(2.1f);
-        Assert.False(Shown("GameOver"));
+            Engine.BuildLevel = level =>
+            {
+                Scene.Build(level);
+                Scene.Named("GP_Manager").GetComponent<GP_manager>().is_apply_change = applyChange;
+                Scene.Named("GP_Manager").GetComponent<GP_manager>().enabled = false;
+            };
+            // The flag as the previous scene left it, read before GP_manager.Start sets it.
+            PlayerPref.is_apply_chang = !applyChange;
+            Start();
+            gp.enabled = true;
+            Engine.Run(0.02f);
+            Scene.Named("Hostage").GetComponent<Hostage>().Die();
+            Engine.Run(2.1f);
+            Assert.Equal(applyChange, Shown("GameOver"));
+        }
     }
 
     [Fact]
