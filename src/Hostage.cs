@@ -17,7 +17,7 @@ public class Hostage : MonoBehaviour
     public int RescueAfterKillEnemies = 2;
 
     //The game manager
-    GP_manager Ob_GPmanaer;
+    GP_manager gpManager;
     //This string is used only for behavior selction
     private string behavior = "default";
 
@@ -37,7 +37,7 @@ public class Hostage : MonoBehaviour
         anim = GetComponent<Animator>();
         // The flag is read when the game-over call runs, since GP_manager.Start may set it after
         // this Start. Without it, ShowWindowGameover does nothing.
-        Ob_GPmanaer = GameObject.Find("GP_Manager").GetComponent<GP_manager>();
+        gpManager = GameObject.Find("GP_Manager").GetComponent<GP_manager>();
         anim.SetLayerWeight(1, 1.0f);
     }
 
@@ -123,7 +123,7 @@ public class Hostage : MonoBehaviour
     {
         if (PlayerPref.is_apply_chang)
         {
-            Ob_GPmanaer.GameOver();
+            gpManager.GameOver();
         }
     }
 
