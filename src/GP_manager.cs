@@ -105,7 +105,6 @@ public class GP_manager : MonoBehaviour
 
     private float minutes;
     private float seconds;
-    private float tempt;
     public static float timer;
 
     private int bulletLeft;
@@ -113,7 +112,7 @@ public class GP_manager : MonoBehaviour
     public AllMissionInfo info;
     public string[] hints;
 
-    private float armortime = 1f;
+    private float armorFill = 1f;
     // Use this for initialization
     void Start()
     {
@@ -342,8 +341,8 @@ public class GP_manager : MonoBehaviour
         // The stored level is overwritten with 3 on every call, so the armor always lasts 15 s.
         PlayerPrefs.SetInt("upgradearmor", 3);
         float time = PlayerPrefs.GetInt("upgradearmor") * 5;
-        armortime = 1f;
-        iTween.ValueTo(this.gameObject, iTween.Hash("from", armortime, "to", armortime * 0, "time", time, "onupdate", "UpdateArmor", "oncomplete", "armorend"));
+        armorFill = 1f;
+        iTween.ValueTo(this.gameObject, iTween.Hash("from", armorFill, "to", 0f, "time", time, "onupdate", "UpdateArmor", "oncomplete", "armorend"));
     }
     void UpdateArmor(float newvalue)
     {
@@ -493,9 +492,9 @@ public class GP_manager : MonoBehaviour
     public void SaveTotalEnemiesKillByWeapon()
     {
 
-        var TotalEnemiesKillUntilNow = PlayerPrefs.GetInt("Total Enemies Kills By Weapon " + PlayerPref.CurrentWeaponName);
-        TotalEnemiesKillUntilNow++;
-        PlayerPrefs.SetInt("Total Enemies Kills By Weapon " + PlayerPref.CurrentWeaponName, TotalEnemiesKillUntilNow);
+        var killsByWeapon = PlayerPrefs.GetInt("Total Enemies Kills By Weapon " + PlayerPref.CurrentWeaponName);
+        killsByWeapon++;
+        PlayerPrefs.SetInt("Total Enemies Kills By Weapon " + PlayerPref.CurrentWeaponName, killsByWeapon);
     }
 
     /// <summary>
@@ -504,13 +503,13 @@ public class GP_manager : MonoBehaviour
     /// </summary>
     public void SaveTotalHeadShoot(string shottype)
     {
-        var TotalEnemiesKillUntilNow = PlayerPrefs.GetInt("Total " + shottype);
-        TotalEnemiesKillUntilNow++;
+        var totalShots = PlayerPrefs.GetInt("Total " + shottype);
+        totalShots++;
         if (shottype == "HeadShot")
         {
             gameObject.GetComponent<ExtraItemADs>().headshoot_in();
         }
-        PlayerPrefs.SetInt("Total " + shottype, TotalEnemiesKillUntilNow);
+        PlayerPrefs.SetInt("Total " + shottype, totalShots);
     }
 
 
