@@ -693,12 +693,12 @@ public class GP_manager : MonoBehaviour
 
 
         var mission  = PlayerPref.MissionNo + 1;
-        PlayerPrefs.SetInt("Total_unlock_levels", Mathf.Max(PlayerPrefs.GetInt("Total_unlock_levels"), PlayerPref.MissionNo + 1));
+        PlayerPrefs.SetInt("Total_unlock_levels", Mathf.Max(PlayerPrefs.GetInt("Total_unlock_levels"), mission));
         Time.timeScale = 1f;
 
         PlayerPref.IsComeFromMenu = true;
 
-        info = GameObject.Find("AllMissionInfo").gameObject.GetComponent<AllMissionInfo>();
+        info = GameObject.Find("AllMissionInfo").GetComponent<AllMissionInfo>();
 
         PlayerPref.LevelNo = mission;
         PlayerPref.MissionNo = mission;
