@@ -46,8 +46,8 @@ public class Hostage : MonoBehaviour
         if (isDead) return;
 
 
-        playerDistance = Vector3.Distance(Player.transform.position, transform.position);
-           TargetDistance = Vector3.Distance(Target.transform.position, transform.position);
+        playerDistance = Vector3.Distance(Player.position, transform.position);
+           TargetDistance = Vector3.Distance(Target.position, transform.position);
 
         // Being within 1 m overrides any pending behaviour with arrival.
         if (TargetDistance <= 1f)
@@ -69,7 +69,7 @@ public class Hostage : MonoBehaviour
             
                 // The destination is set once, then the behaviour returns to default so it is not
                 // reassigned every frame.
-                agent.destination = Target.transform.position;
+                agent.destination = Target.position;
                 //To run towards the target.
                 if (!anim.GetCurrentAnimatorStateInfo(0).IsName("Run"))
                     anim.Play("Run");
